@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class MeleeCollision1 : MonoBehaviour
+{
+    public GameObject particles;
+
+    /// <summary>
+    /// Each collision with Player2 plays its sound, spawns particles and removes one life.
+    /// </summary>
+    private void OnCollisionEnter2D(Collision2D collision)
+    {
+        if (collision.gameObject.tag == "Player2")
+        {
+            collision.gameObject.GetComponent<AudioSource>().Play();
+            Instantiate(particles, new Vector3(transform.position.x, transform.position.y, -2), Quaternion.identity);
+            collision.gameObject.GetComponent<Player2>().playerLife -= 1;
+
+        }
+    }
+}
