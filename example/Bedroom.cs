@@ -73,8 +73,9 @@ public static class Bedroom
         GameObject title = Make("Title", 0, 0);
         GameObject subMenu = Make("BumperMenu", 0, 0);
         subMenu.SetActive(false);
-        title.AddComponent<AnyKeyStart>().toDO = new UnityEvent();
-        title.GetComponent<AnyKeyStart>().toDO.AddListener(() =>
+        AnyKeyStart anyKey = title.AddComponent<AnyKeyStart>();
+        anyKey.toDO = new UnityEvent();
+        anyKey.toDO.AddListener(() =>
         {
             title.SetActive(false);
             subMenu.SetActive(true);

@@ -136,10 +136,8 @@ namespace UnityEngine
         /// <summary>Plays the trigger's clip, whose event calls its method on the object's scripts.</summary>
         public void SetTrigger(string name)
         {
-            parameters[name] = true;
-            if (!events.TryGetValue(name, out string method)) return;
-            parameters[name] = false;
-            Host.SendMessage(gameObject, method);
+            if (events.TryGetValue(name, out string method)) Host.SendMessage(gameObject, method);
+            else parameters[name] = true;
         }
     }
 
