@@ -7,18 +7,18 @@ public class CameraZoom : MonoBehaviour
 {
     [Range(1f,18f)]
     public int zoomLvl=1;
-    private PixelPerfectCamera c;
+    private PixelPerfectCamera pixelPerfectCamera;
 
     public bool mouseWheelZoom;
 
     private void OnEnable()
     {
-        c =  GetComponent<PixelPerfectCamera>();
+        pixelPerfectCamera =  GetComponent<PixelPerfectCamera>();
 
         // The reference resolution scales with zoom: on a 1920x1080 screen, level 3 gives 576x324,
         // so higher levels show more of the scene.
-        c.refResolutionX=Screen.width/10 * zoomLvl;
-        c.refResolutionY=Screen.height/10 * zoomLvl;
+        pixelPerfectCamera.refResolutionX=Screen.width/10 * zoomLvl;
+        pixelPerfectCamera.refResolutionY=Screen.height/10 * zoomLvl;
     }
 
     // Update is called once per frame
@@ -32,7 +32,7 @@ public class CameraZoom : MonoBehaviour
             zoomLvl--;
         }
         
-        c.refResolutionX=Screen.width/10 * zoomLvl;
-        c.refResolutionY=Screen.height/10 * zoomLvl;
+        pixelPerfectCamera.refResolutionX=Screen.width/10 * zoomLvl;
+        pixelPerfectCamera.refResolutionY=Screen.height/10 * zoomLvl;
     }
 }
