@@ -107,26 +107,26 @@ public static class ConeCastExtension
         float coneAngle)
     {
         // Get the updated center location
-        RaycastHit2D[] sphereCastHits = Physics2D.CircleCastAll((origin - new Vector3(0, 0, maxRadius)), maxRadius, direction, maxDistance);
+        RaycastHit2D[] circleCastHits = Physics2D.CircleCastAll((origin - new Vector3(0, 0, maxRadius)), maxRadius, direction, maxDistance);
         List<RaycastHit2D> coneCastHits=new List<RaycastHit2D>();
-        if(sphereCastHits.Length>0)
+        if(circleCastHits.Length>0)
         {
-            for(int i = 0; i < sphereCastHits.Length; i++)
+            for(int i = 0; i < circleCastHits.Length; i++)
             {
-                if (sphereCastHits[i].collider.gameObject.GetComponent<Renderer>() != null)
+                if (circleCastHits[i].collider.gameObject.GetComponent<Renderer>() != null)
                 {
                 // Reading material gives that renderer its own material instance before it is
                 // tinted white.
-                sphereCastHits[i].collider.gameObject.GetComponent<Renderer>().material.color = new Color(1, 1, 1);
+                circleCastHits[i].collider.gameObject.GetComponent<Renderer>().material.color = new Color(1, 1, 1);
 
-                Vector3 heading = (Vector3)sphereCastHits[i].point - origin;
+                Vector3 heading = (Vector3)circleCastHits[i].point - origin;
 
                 // Holds an angle in degrees, 0 to 180, which is compared directly with coneAngle.
-                float dot = Vector3.Angle(direction, heading);
+                float angle = Vector3.Angle(direction, heading);
 
-                if (dot < coneAngle)
+                if (angle < coneAngle)
                 {
-                    coneCastHits.Add(sphereCastHits[i]);
+                    coneCastHits.Add(circleCastHits[i]);
                 }
                 }
 
