@@ -117,7 +117,7 @@ public static class ConeCastExtension
                 {
                 // Reading material gives that renderer its own material instance before it is
                 // tinted white.
-                circleCastHits[i].collider.gameObject.GetComponent<Renderer>().material.color = new Color(1, 1, 1);
+                circleCastHits[i].collider.gameObject.GetComponent<Renderer>().material.color = Color.white;
 
                 Vector3 heading = (Vector3)circleCastHits[i].point - origin;
 
