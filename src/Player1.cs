@@ -42,7 +42,7 @@ public class Player1 : MonoBehaviour
     private void LateUpdate()
     {
         // Below speed 1.5 the facing is kept, so small stick input does not spin the player.
-        if ((new Vector2(myRigidBody.velocity.x, myRigidBody.velocity.y)).magnitude > 1.5f)
+        if (myRigidBody.velocity.magnitude > 1.5f)
         {
             transform.right = myRigidBody.velocity.normalized;
         }
