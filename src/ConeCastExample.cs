@@ -33,7 +33,7 @@ public class ConeCastExample : MonoBehaviour
     void FixedUpdate()
     {
         // ConeCastAll never reads physics; the argument only serves as the extension receiver.
-        RaycastHit2D[] cone = ConeCastExtension.ConeCastAll(physics, transform.position, radius, transform.forward, depth, angle);
+        RaycastHit2D[] cone = ConeCastExtension.ConeCastAll(physics, transform.position, radius, transform.right, depth, angle);
         
         if (cone.Length > 0)
         {

@@ -165,7 +165,7 @@ public class BedroomTests
         Bedroom.Play(5);
         Assert.Equal(0, Pillows);
 
-        Place(Game.mom, new Vector3(0, Game.player1.position.y, 0));
+        Place(Game.mom, Game.player1.position + new Vector3(3, 0, 0));
         Bedroom.Play(0.02, ("Trigger1", 1));
         Bedroom.Play(0.2);
         Assert.True(Cone.fezMerda);
@@ -206,7 +206,9 @@ public class BedroomTests
     public void PillowsInMomsConeStressHerUntilAPlayerInItIsCaught()
     {
         Open();
-        DropPillow(Game.mom.position + new Vector3(2, 0, 0));
+        DropPillow(Game.mom.position - new Vector3(2, 0, 0));
+        Bedroom.Play(2);
+        Game.mom.right = new Vector3(-1, 0, 0);
         foreach (Image flipFlop in new[] { Cone.flipFlopYellow, Cone.flipFlopOrange, Cone.flipFlopRed })
         {
             Assert.False(flipFlop.enabled);
@@ -237,7 +239,7 @@ public class BedroomTests
         Open();
         GameObject pieces = Bedroom.Find("LampPieces");
         pieces.SetActive(true);
-        Place(Game.mom, pieces.transform.position + new Vector3(2, 0, 0));
+        Place(Game.mom, pieces.transform.position - new Vector3(2, 0, 0));
         Bedroom.Play(0.1);
         Assert.True(Cone.fezMerda && Cone.flipFlopRed.enabled);
         Assert.Equal(4, Cone.stressCount);
