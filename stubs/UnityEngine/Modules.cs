@@ -55,11 +55,6 @@ namespace UnityEngine
         public Collider2D collider;
     }
 
-    public class Collision
-    {
-        public GameObject gameObject;
-    }
-
     public struct RaycastHit2D
     {
         public Collider2D collider;
