@@ -73,7 +73,7 @@ public class MenuBehaviour : MonoBehaviour
             leftBumper.sprite = leftBumberPressedImage;
             rightBumper.sprite = rightBumberPressedImage;
             // Shows whole seconds left, rounded up: a counter of 2.4 reads 3.
-            countDownText.GetComponentInChildren<Text>().text = ((int)counter + 1).ToString();
+            countDownText.GetComponentInChildren<Text>().text = Mathf.CeilToInt(counter).ToString();
             counter -= Time.deltaTime;
             if (counter <= 0)
             {

@@ -74,6 +74,7 @@ namespace UnityEngine
     {
         public const float Rad2Deg = 180f / MathF.PI, Deg2Rad = MathF.PI / 180f;
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
+        public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
     }
 
     public struct Color
