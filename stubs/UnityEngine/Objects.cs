@@ -146,8 +146,6 @@ namespace UnityEngine
             set => localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
         }
 
-        public Vector3 forward => rotation * Vector3.forward;
-
         /// <summary>Set in the xy plane, as a 2D scene turns its objects.</summary>
         public Vector3 right
         {
